@@ -1,0 +1,48 @@
+using UnityEngine;
+//双重攻击
+public class dgattack : MonoBehaviour
+{
+    private PolygonCollider2D pol;
+    public GameObject attack0;
+    public int damage;
+    private Animator anim;
+
+    public bool twiceack;
+
+    void Start()
+    {
+        pol = GameObject.FindGameObjectWithTag("attackdg").GetComponent<PolygonCollider2D>();
+        // GameObject is not a component, so this GetComponent gives no object and overwrites any
+        // attack0 set in the Inspector.
+        attack0 = GetComponent<GameObject>();
+        anim = GetComponent<Animator>();
+    }
+
+    void attack()
+    {
+        if (Input.GetKeyDown(KeyCode.J))
+        {
+            anim.SetTrigger("attack");
+        }
+
+    }
+
+    void Update()
+    {
+        attack();
+    }
+    private void showattack()
+    {
+
+        pol.enabled = true;
+        SoundManager.swordPlay();
+        // Attacking slows time to 0.1; nothing here sets it back, so another script has to restore
+        // it.
+        Time.timeScale = 0.1f;
+    }
+    private void closeattack()
+    {
+        pol.enabled = false;
+
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// Note projectile; like bullet, its starting position is used as its travel vector, and it stays
+/// alive after a hit until lifeTime runs out.
+/// </summary>
+public class yinfu : MonoBehaviour
+{
+    public float speed;
+    public float lifeTime;
+    public int damage;
+    PolygonCollider2D pol;
+    BoxCollider2D box;
+    public GameObject destroyEffect;
+    Vector3 drection;
+
+    private void Start()
+    {
+        Invoke("DestroyProjectile", lifeTime);
+        box=GetComponent<BoxCollider2D>();
+        drection = transform.position;
+    }
+
+    private void Update()
+    {
+        attack();
+    }
+    private void attack()
+    {
+        transform.Translate(drection * speed * Time.deltaTime);
+    }
+
+
+    private void DestroyProjectile()
+    {
+        Destroy(gameObject);
+    }
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.CompareTag("Player"))
+        {
+            other.GetComponent<PlayerMoveControl>().TakeDamage(damage);
+        }
+    }
+}
