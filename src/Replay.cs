@@ -58,7 +58,7 @@ public class Replay : MonoBehaviour
     }
     public TimeRe LoadData()
     {
-        if (newstack != null)
+        if (newstack.Count > 0)
         {
             // The final entry is peeked, not popped, so the ghost holds the oldest frame once
             // playback runs out.

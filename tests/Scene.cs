@@ -1,0 +1,64 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Builds the objects that a level's scene would hold, with the components and tags the scripts look up.</summary>
+static class Scene
+{
+    public static GameObject Make(string tag = "Untagged", float x = 0, float y = 0, int layer = 0)
+    {
+        var o = new GameObject(tag) { tag = tag, layer = layer };
+        o.transform.position = new Vector3(x, y);
+        return o;
+    }
+
+    public static T Add<T>(this GameObject o, Action<T> init = null) where T : Component, new()
+    {
+        T c = o.AddComponent<T>();
+        init?.Invoke(c);
+        return c;
+    }
+
+    /// <summary>Sets a field that the scene's inspector sets, private ones too.</summary>
+    public static T Set<T>(this T target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        return target;
+    }
+
+    public static T Get<T>(this object target, string field) =>
+        (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+
+    public static void Hold(KeyCode key, int frames)
+    {
+        Input.Press(key);
+        Engine.Frame(frames);
+        Input.Release(key);
+        Engine.Frame();
+    }
+
+    public static GameObject Ground() => Make("Untagged", 0, -1, 6).Add<BoxCollider2D>(b => b.size = new Vector2(200, 1)).gameObject;
+
+    /// <summary>The player standing on the ground, with a keyboard listener and the sound manager.</summary>
+    public static GameObject Player(float x = 0)
+    {
+        Engine.Reset();
+        Ground();
+        var player = Make("Player", x, 0, 7);
+        player.Add<Rigidbody2D>();
+        player.Add<BoxCollider2D>();
+        player.Add<Animator>();
+        player.Add<SpriteRenderer>();
+        player.Add<PlayerMoveControl>(p => { p.runSpeed = 5; p.jumpSpeed = 8; p.gravity = 1; p.health = 3; });
+        Make("keylistener").Add<keyboardlistener>(k => { k.maxtime = 1; k.player = player; });
+        Make().Add<AudioSource>().gameObject.Add<SoundManager>();
+        return player;
+    }
+
+    public static Animator Anim(this GameObject o) => o.GetComponent<Animator>();
+    public static Text Text() => Make().Add<Text>();
+    public static Slider Slider() => Make().Add<Slider>();
+}
