@@ -58,6 +58,20 @@ static class Scene
         return player;
     }
 
+    /// <summary>A sword hitbox in front of its owner, off until its attack event.</summary>
+    public static PolygonCollider2D Hitbox(GameObject owner, string tag, int damage = 1)
+    {
+        GameObject box = Make(tag);
+        box.transform.SetParent(owner.transform);
+        box.transform.localPosition = new Vector3(1.5f, 0);
+        box.Add<attack>(a => a.damage = damage);
+        return box.Add<PolygonCollider2D>(p => p.enabled = false);
+    }
+
+    public static enemy1 Walker(float x, float speed = 0, float face = -1) =>
+        Make("enemy", x, 0).Add<Rigidbody2D>().gameObject.Add<CapsuleCollider2D>().gameObject.Add<Animator>().gameObject
+            .Add<enemy1>(e => { e.enemyspeed = speed; e.health = 3; e.damage = 1; e.HitPs = e.gameObject.Add<ParticleSystem>(); e.Set("face", face); });
+
     public static Animator Anim(this GameObject o) => o.GetComponent<Animator>();
     public static Text Text() => Make().Add<Text>();
     public static Slider Slider() => Make().Add<Slider>();
