@@ -68,9 +68,29 @@ static class Scene
         return box.Add<PolygonCollider2D>(p => p.enabled = false);
     }
 
-    public static enemy1 Walker(float x, float speed = 0, float face = -1) =>
-        Make("enemy", x, 0).Add<Rigidbody2D>().gameObject.Add<CapsuleCollider2D>().gameObject.Add<Animator>().gameObject
-            .Add<enemy1>(e => { e.enemyspeed = speed; e.health = 3; e.damage = 1; e.HitPs = e.gameObject.Add<ParticleSystem>(); e.Set("face", face); });
+    public static enemy1 Walker(float x, float speed = 0) => Foe<enemy1>("enemy", x).Set("damage", 1).Set("enemyspeed", speed).Set("face", -1f);
+
+    /// <summary>The conversation panel, its two portraits and its text.</summary>
+    public static T Talk<T>(this T script) where T : MonoBehaviour =>
+        script.Set("conversation", Make()).Set("conversation_player", Make()).Set("conversation_enermy", Make()).Set("text", Text());
+
+    /// <summary>A template (a prefab): an inactive object that Instantiate copies.</summary>
+    public static GameObject Template(string tag)
+    {
+        GameObject o = Make(tag);
+        o.Add<BoxCollider2D>();
+        o.SetActive(false);
+        return o;
+    }
+
+    public static T Foe<T>(string tag, float x, float y = 0) where T : MonoBehaviour, new()
+    {
+        GameObject o = Make(tag, x, y);
+        o.Add<Rigidbody2D>();
+        o.Add<CapsuleCollider2D>();
+        o.Add<Animator>();
+        return o.Add<T>(t => t.Set("health", 3).Set("HitPs", o.Add<ParticleSystem>()));
+    }
 
     public static Animator Anim(this GameObject o) => o.GetComponent<Animator>();
     public static Text Text() => Make().Add<Text>();
