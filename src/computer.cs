@@ -106,6 +106,11 @@ public class computer : MonoBehaviour
          if (collision.CompareTag("Player"))
         {
             E.SetActive(false);
+            loading = false;
+        }
+        if (collision.CompareTag("twice_player"))
+        {
+            tload = false;
         }
     }
 }
