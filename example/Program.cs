@@ -83,7 +83,8 @@ static class Program
         var keys = new Dictionary<string, KeyCode> {
             ["a"] = KeyCode.A, ["d"] = KeyCode.D, ["w"] = KeyCode.W, ["s"] = KeyCode.S, ["j"] = KeyCode.J,
             ["e"] = KeyCode.E, ["k"] = KeyCode.K, ["space"] = KeyCode.Space, ["esc"] = KeyCode.Escape };
-        int frame = 0, attackFrames = 0, heard = 0;
+        int frame = 0, heard = 0;
+        float closeAttackAt = -1;
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         {
@@ -100,12 +101,16 @@ static class Program
                 {
                     Engine.Frame();
                     // What the clips' events would call.
-                    if (attackFrames > 0 && --attackFrames == 0) player.SendMessage("closeattack");
+                    if (closeAttackAt >= 0 && Time.time >= closeAttackAt)
+                    {
+                        player.SendMessage("closeattack");
+                        closeAttackAt = -1;
+                    }
                     if (playerAnim.GetBool("attack"))
                     {
                         playerAnim.ResetTrigger("attack");
                         player.SendMessage("showattack");
-                        attackFrames = 5;
+                        closeAttackAt = Time.time + 0.1f;
                     }
                     if (enemyAnim.GetBool("die")) enemy.SendMessage("die");
                     if (playerAnim.GetBool("die")) player.SendMessage("dead");
@@ -117,7 +122,7 @@ static class Program
             Console.WriteLine($"frame {frame} player {player.transform.position} v {player.GetComponent<Rigidbody2D>().velocity} health {move.health} [{state(playerAnim)}]"
                 + $" play {listener.play} playtwice {listener.playtwice} stop {listener.stop} ghost {ghost.transform.position}"
                 + $" clock {hud.Clockbar.value:0.00} attack {hud.attackbar.value:0.00} eve {hud.evebar.value:0.00} dash {hud.text_shanxian.text}"
-                + $" enemy {(enemy.GetComponent<enemy1>() == null || !enemy.activeInHierarchy ? "gone" : walker.health.ToString())}"
+                + $" enemy {(enemy.activeInHierarchy ? walker.health.ToString() : "gone")}"
                 + $" time {Time.timeScale:0.0} paused {pause.play.activeSelf} sounds [{string.Join(",", played)}]");
         }
     }

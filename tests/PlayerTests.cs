@@ -95,8 +95,10 @@ public class PlayerTests
         hitbox.transform.SetParent(ghost.transform);
         var blade = hitbox.Add<PolygonCollider2D>(p => p.enabled = false);
         var errors = new System.IO.StringWriter();
+        System.IO.TextWriter stderr = System.Console.Error;
         System.Console.SetError(errors);
         Engine.Frame(30);
+        System.Console.SetError(stderr);
         Assert.Equal("", errors.ToString());
         Assert.Equal(0, ghost.transform.position.x);
 

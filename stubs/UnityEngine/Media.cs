@@ -9,11 +9,18 @@ namespace UnityEngine
     /// <summary>Keeps the parameters; a trigger is a bool that stays set until reset.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
+        Dictionary<string, bool> parameters = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out bool value) && value;
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters[name] = false;
+
+        internal override Component Clone()
+        {
+            var clone = (Animator)base.Clone();
+            clone.parameters = new Dictionary<string, bool>(parameters);
+            return clone;
+        }
     }
 
     public struct AnimatorStateInfo { }

@@ -53,7 +53,7 @@ namespace UnityEngine
     public struct LayerMask
     {
         public int value;
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "Ground", "Player" };
+        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", "Ground", "Player" };
 
         public static int GetMask(params string[] layerNames) =>
             layerNames.Select(n => Array.IndexOf(names, n)).Where(i => i >= 0).Aggregate(0, (mask, i) => mask | 1 << i);
