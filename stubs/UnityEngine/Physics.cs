@@ -42,8 +42,10 @@ namespace UnityEngine
         /// <summary>One object, or one body with its children: such colliders never meet.</summary>
         internal bool SameBody(Collider2D other) => Body == other.Body && (Body != null || gameObject == other.gameObject);
 
-        public bool IsTouchingLayers(int layerMask) =>
-            Physics2D.Colliders().Any(c => !SameBody(c) && (layerMask & 1 << c.gameObject.layer) != 0 && Touches(c));
+        public bool IsTouchingLayers(int layerMask) => TouchesLayers(layerMask, Physics2D.Colliders());
+
+        internal bool TouchesLayers(int layerMask, List<Collider2D> live) =>
+            live.Any(c => !SameBody(c) && (layerMask & 1 << c.gameObject.layer) != 0 && Touches(c));
     }
 
     public class BoxCollider2D : Collider2D { }
@@ -85,20 +87,20 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             int ground = LayerMask.GetMask("Ground");
+            List<Collider2D> live = Colliders();
             foreach (GameObject o in Engine.objects.ToArray())
             {
                 Rigidbody2D rb = o.GetComponent<Rigidbody2D>();
                 if (rb == null || !rb.simulated || rb.bodyType == RigidbodyType2D.Static || !o.activeInHierarchy) continue;
                 if (rb.bodyType == RigidbodyType2D.Dynamic)
                 {
-                    bool grounded = o.components.OfType<Collider2D>().Any(c => c.Live && c.IsTouchingLayers(ground));
+                    bool grounded = o.components.OfType<Collider2D>().Any(c => c.Live && c.TouchesLayers(ground, live));
                     if (!grounded) rb.velocity.y -= 9.81f * rb.gravityScale * dt;
                     else if (rb.velocity.y < 0) rb.velocity.y = 0;
                 }
                 o.transform.position += (Vector3)(rb.velocity * dt);
             }
 
-            List<Collider2D> live = Colliders();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
