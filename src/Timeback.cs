@@ -38,15 +38,15 @@ public class Timeback : MonoBehaviour
     }
     Data LoadData()
     {
-        // The last entry is peeked so the player stays on the oldest frame; Peek throws on an
-        // empty stack, so one SaveData must precede the first rewind step.
+        // The last entry is peeked so the player stays on the oldest frame; with nothing saved
+        // yet there is nothing to show.
         if (datas.Count > 1)
         {
             Data data = (Data)datas.Pop();
             return data;
         }
         else
-            return (Data)datas.Peek();
+            return datas.Count > 0 ? (Data)datas.Peek() : null;
     }
     void ShowData(Data data)
     {

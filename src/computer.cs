@@ -76,18 +76,10 @@ public class computer : MonoBehaviour
             E.SetActive(true);
             loading = true;
         }
-        else
-        {
-            loading = false;
-        }
 
         if (collision.CompareTag("twice_player"))
         {
             tload = true;
-        }
-        else
-        {
-            tload = false;
         }
 
         // One collider rarely carries both tags, so this branch tends to leave bothload false.

@@ -33,12 +33,6 @@ public class door : MonoBehaviour
             E.SetActive(true);
             open = true;
         }
-        else
-        {
-            // Any non-player collider entering also clears the flag, so the E prompt can stay
-            // visible while the door refuses to fire.
-            open = false;
-        }
     }
 
     //离开触发器范围时调用

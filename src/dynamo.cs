@@ -33,20 +33,12 @@ public class dynamo : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Any other collider entering clears open, so a non-player body arriving can cancel the
-    /// player's prompt.
-    /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.CompareTag("Player"))
         {
             E.SetActive(true);
             open = true;
-        }
-        else
-        {
-            open = false;
         }
     }
 
@@ -55,6 +47,7 @@ public class dynamo : MonoBehaviour
         if (collision.CompareTag("Player"))
         {
             E.SetActive(false);
+            open = false;
         }
 
     }

@@ -26,8 +26,6 @@ public class escreen : MonoBehaviour
         if (collision.CompareTag("Player"))
         {
             E.SetActive(true);
-            // open is never cleared on exit, so after the first visit E opens the door from
-            // anywhere.
             open = true;
         }
     }
@@ -39,6 +37,7 @@ public class escreen : MonoBehaviour
         {
 
             E.SetActive(false);
+            open = false;
         }
     }
 }

@@ -51,7 +51,8 @@ public class PlayerTests
         GameObject player = Scene.Player();
         player.Add<Timeback>();
         var listener = GameObject.FindGameObjectWithTag("keylistener").GetComponent<keyboardlistener>();
-        Engine.Frame(5);
+        Assert.Equal("", Scene.Errors(() => Scene.Hold(KeyCode.Space, 3)));
+        Engine.Frame(70);
         Scene.Hold(KeyCode.D, 120);
         float moved = player.transform.position.x;
 
@@ -94,12 +95,7 @@ public class PlayerTests
         GameObject hitbox = Scene.Make("attack1");
         hitbox.transform.SetParent(ghost.transform);
         var blade = hitbox.Add<PolygonCollider2D>(p => p.enabled = false);
-        var errors = new System.IO.StringWriter();
-        System.IO.TextWriter stderr = System.Console.Error;
-        System.Console.SetError(errors);
-        Engine.Frame(30);
-        System.Console.SetError(stderr);
-        Assert.Equal("", errors.ToString());
+        Assert.Equal("", Scene.Errors(() => Engine.Frame(30)));
         Assert.Equal(0, ghost.transform.position.x);
 
         Scene.Hold(KeyCode.D, 60);

@@ -40,6 +40,17 @@ static class Scene
         Engine.Frame();
     }
 
+    /// <summary>What a run logs on stderr, where the engine logs a callback that throws.</summary>
+    public static string Errors(Action run)
+    {
+        var errors = new System.IO.StringWriter();
+        System.IO.TextWriter stderr = Console.Error;
+        Console.SetError(errors);
+        try { run(); }
+        finally { Console.SetError(stderr); }
+        return errors.ToString();
+    }
+
     public static GameObject Ground() => Make("Untagged", 0, -1, 6).Add<BoxCollider2D>(b => b.size = new Vector2(200, 1)).gameObject;
 
     /// <summary>The player standing on the ground, with a keyboard listener and the sound manager.</summary>

@@ -35,6 +35,10 @@ public class WorldTests
         GameObject shutter = Scene.Make();
         shutter.Add<Animator>(); shutter.Add<Closedoor>();
 
+        PolygonCollider2D sword = Scene.Hitbox(player, "attack");
+        sword.transform.localPosition = Vector3.zero;
+        Engine.Frame(2);
+        sword.enabled = true;
         Engine.Frame(2);
         Scene.Hold(KeyCode.E, 1);
         Assert.Equal(0, player.transform.position.x);
@@ -45,6 +49,11 @@ public class WorldTests
         Engine.Frame(40);
         Assert.Equal(60, player.transform.position.x);
 
+        Visit(player, 10);
+        Visit(player, 20);
+        Visit(player, 25);
+        Scene.Hold(KeyCode.E, 1);
+        Assert.False(entry.Anim().GetBool("open") || electric.Anim().GetBool("open"));
         Visit(player, 10);
         Scene.Hold(KeyCode.E, 1);
         Assert.True(entry.Anim().GetBool("open") && entry1.Anim().GetBool("open") && dynamo.gantan.activeSelf);
@@ -93,32 +102,39 @@ public class WorldTests
         nextscene next = Trigger<nextscene>("Untagged", 100, 0);
         next.sceneIndex = 4; next.loadingScene = Scene.Make(); next.slider = Scene.Slider(); next.text = Scene.Text();
         next.loadingScene.SetActive(false);
+        GameObject ghost = Scene.Make("twice_player", 20);
+        ghost.Add<Rigidbody2D>(r => r.bodyType = RigidbodyType2D.Kinematic);
+        ghost.Add<BoxCollider2D>();
 
         Engine.Frame(2);
         Assert.True(terminal.E.activeSelf);
         Input.Press(KeyCode.E);
-        Engine.Frame(60);
+        Engine.Frame(30);
+        ghost.transform.position = new Vector3(0, 0);
+        Engine.Frame(30);
         Assert.InRange(terminal.num, 3.8f, 4.2f);
         Assert.Equal("3%", terminal.text.text);
         Assert.InRange(terminal.slider.value, 0.038f, 0.042f);
         Assert.Equal(new[] { true, false, false, false }, System.Array.ConvertAll(spawners, s => s.Get<int>("counter") > 0));
         Input.Release(KeyCode.E);
+        ghost.transform.position = new Vector3(20, 0);
         Visit(player, 10);
         Engine.Frame(60);
         Assert.InRange(terminal.num, 0.7f, 1.3f);
         Assert.True(terminal.tishi.activeSelf);
 
         terminal.num = 75;
-        GameObject ghost = Scene.Make("twice_player", 0);
-        ghost.Add<Rigidbody2D>(r => r.bodyType = RigidbodyType2D.Kinematic);
-        ghost.Add<BoxCollider2D>();
-        Engine.Frame(60);
+        ghost.transform.position = new Vector3(0, 0);
+        Engine.Frame(2);
+        Visit(player, 0);
+        Engine.Frame(56);
         Assert.InRange(terminal.num, 75.7f, 76.1f);
         Assert.Equal(new[] { true, true, true, false }, System.Array.ConvertAll(spawners, s => s.Get<int>("counter") > 0));
         Assert.Equal(5, light.transform.position.y);
+        Visit(player, 10);
         ghost.transform.position = new Vector3(20, 0);
         Engine.Frame(60);
-        Assert.InRange(terminal.num, 72.7f, 73.1f);
+        Assert.InRange(terminal.num, 72.8f, 73.3f);
 
         terminal.num = 99.9f;
         ghost.transform.position = new Vector3(0, 0);
@@ -180,6 +196,7 @@ public class WorldTests
             T talk = Trigger<T>("Untagged", x).Talk().Set("player", player).Set("cameran", camera)
                 .Set("pplayer", Scene.Make("Untagged", x + 5).transform).Set("pcamera", Scene.Make("Untagged", x + 5, 1).transform);
             GameObject extra = shown == null ? null : Scene.Make();
+            if (shown == "enemy") { extra.Add<Rigidbody2D>(); extra.Add<BoxCollider2D>(); extra.Add<Animator>(); extra.Add<dcontrol>(); }
             extra?.SetActive(false);
             if (extra != null) talk.Set(shown, extra);
             Visit(player, x);
@@ -187,7 +204,7 @@ public class WorldTests
             Assert.True(panel.activeSelf);
             for (int page = 1; page < pages; page++) Scene.Hold(KeyCode.E, 1);
             Assert.True(panel.activeSelf);
-            Scene.Hold(KeyCode.E, 1);
+            Assert.Equal("", Scene.Errors(() => Scene.Hold(KeyCode.E, 1)));
             Assert.False(panel.activeSelf);
             Assert.Equal(x + 5, player.transform.position.x);
             Assert.Equal(1, camera.transform.position.y);

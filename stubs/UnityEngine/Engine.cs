@@ -38,24 +38,18 @@ namespace UnityEngine
             for (int n = 0; n < frames; n++)
             {
                 foreach (MonoBehaviour s in Scripts())
-                    if (!s.started)
-                    {
-                        s.started = true;
-                        s.Call("Start");
-                    }
+                    Start(s);
                 float scaled = frameTime * Time.timeScale;
                 Time.realtimeSinceStartup += frameTime;
                 for (fixedClock += scaled; fixedClock >= Time.fixedDeltaTime - 1e-6f; fixedClock -= Time.fixedDeltaTime)
                 {
                     Time.deltaTime = Time.fixedDeltaTime;
-                    foreach (MonoBehaviour s in Scripts())
-                        s.Call("FixedUpdate");
+                    Run("FixedUpdate");
                     Physics2D.Step(Time.fixedDeltaTime);
                 }
                 Time.deltaTime = scaled;
                 Time.time += scaled;
-                foreach (MonoBehaviour s in Scripts())
-                    s.Call("Update");
+                Run("Update");
                 foreach (MonoBehaviour s in Scripts())
                     s.RunInvokes();
                 foreach (MonoBehaviour s in Scripts())
@@ -63,6 +57,23 @@ namespace UnityEngine
                 SceneManager.Advance();
                 DestroyPending();
                 Input.Advance();
+            }
+        }
+
+        static void Start(MonoBehaviour s)
+        {
+            if (s.started) return;
+            s.started = true;
+            s.Call("Start");
+        }
+
+        /// <summary>A script switched on during the frame gets its Start before this first call.</summary>
+        static void Run(string method)
+        {
+            foreach (MonoBehaviour s in Scripts())
+            {
+                Start(s);
+                if (s.Runs) s.Call(method);
             }
         }
 
