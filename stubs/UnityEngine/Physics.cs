@@ -102,12 +102,10 @@ namespace UnityEngine
             }
 
             var now = new HashSet<(Collider2D, Collider2D)>();
+            Rigidbody2D[] bodies = live.Select(c => c.Body).ToArray();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
-                {
-                    Collider2D a = live[i], b = live[j];
-                    if (a.Body != b.Body && a.Touches(b)) now.Add((a, b));
-                }
+                    if (bodies[i] != bodies[j] && live[i].Touches(live[j])) now.Add((live[i], live[j]));
             foreach (var (a, b) in now.Except(contacts).ToList())
                 Send("OnTriggerEnter2D", a, b);
             foreach (var (a, b) in contacts.Except(now).ToList())
