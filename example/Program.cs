@@ -76,7 +76,7 @@ static class Program
         enemy.AddComponent<CapsuleCollider2D>();
         Animator enemyAnim = enemy.AddComponent<Animator>();
         var walker = enemy.AddComponent<enemy1>();
-        walker.enemyspeed = 60; walker.health = 3; walker.damage = 1;
+        walker.enemyspeed = 1; walker.health = 3; walker.damage = 1;
         walker.HitPs = enemy.AddComponent<ParticleSystem>();
         typeof(enemy1).GetField("face", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(walker, -1f);
 

@@ -24,6 +24,9 @@ public class PlayerMoveControl : MonoBehaviour
         // isGround is true only while the feet collider touches the "Ground" layer; the ground
         // jump, walk and stand all depend on it.
         isGround = myfeet.IsTouchingLayers(LayerMask.GetMask("Ground"));
+        // On the ground one air jump is left, so walking off a ledge gives one, as a jump does.
+        if (isGround)
+            jumpCount = 1;
     }
     void Start()
     {
@@ -82,8 +85,6 @@ public class PlayerMoveControl : MonoBehaviour
                 // jumpSpeed): jumpSpeed 10 gives (0, 10), and horizontal speed is zeroed at
                 // takeoff.
                 rb.velocity = Vector2.up * jumpVelocity;
-                // jumpCount is reset only here, so one air jump follows a ground jump; walking off
-                // a ledge keeps the previous count.
                 jumpCount = 1;
                 return;
             }

@@ -14,9 +14,8 @@ public class Playerattack : MonoBehaviour
         // Uses the collider on the object tagged "attack"; the animator is taken from the
         // Player-tagged object, not this one.
         pol = GameObject.FindGameObjectWithTag("attack").GetComponent<PolygonCollider2D>();
-        // GameObject is not a component, so this assignment replaces any attack0 set in the
-        // Inspector.
-        attack0=GetComponent<GameObject>();
+        // This assignment replaces any attack0 set in the Inspector with this object.
+        attack0=gameObject;
         anim = GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>();
     }
 

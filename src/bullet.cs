@@ -18,9 +18,8 @@ public class bullet : MonoBehaviour
     {
         Invoke("DestroyProjectile",lifeTime);
         box=GetComponent<BoxCollider2D>();
-        // The spawn position is used as the travel vector in local space, so speed and heading
-        // depend on where the bullet was created.
-        drection = transform.position;
+        // The bullet travels along its local up, so the spawn rotation aims it.
+        drection = Vector3.up;
     }
 
     private void Update() {

@@ -27,6 +27,10 @@ public class dcontrol : MonoBehaviour
     {
         // 检查地面碰撞
         isGround = myfeet.IsTouchingLayers(LayerMask.GetMask("Ground"));
+        if (isGround)
+        {
+            jumpCount = 1;
+        }
     }
     void Start()
     {

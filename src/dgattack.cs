@@ -12,9 +12,8 @@ public class dgattack : MonoBehaviour
     void Start()
     {
         pol = GameObject.FindGameObjectWithTag("attackdg").GetComponent<PolygonCollider2D>();
-        // GameObject is not a component, so this GetComponent gives no object and overwrites any
-        // attack0 set in the Inspector.
-        attack0 = GetComponent<GameObject>();
+        // This overwrites any attack0 set in the Inspector with this object.
+        attack0 = gameObject;
         anim = GetComponent<Animator>();
     }
 

@@ -11,6 +11,7 @@ public class enemy1 : MonoBehaviour
     public float enemyspeed;
     public float speed;
     bool isclimb;
+    float startspeed;
 
     [SerializeField]
     private float face;
@@ -24,6 +25,7 @@ public class enemy1 : MonoBehaviour
         col=GetComponent<CapsuleCollider2D>();
         anim=GetComponent<Animator>();
         isclimb=false;
+        startspeed=speed;
           keyboardlistener = GameObject.FindGameObjectWithTag("keylistener").GetComponent<keyboardlistener>();
 
     }
@@ -44,9 +46,7 @@ public class enemy1 : MonoBehaviour
     private void Move()
     {
         GetComponent<Rigidbody2D>().gravityScale = 1;
-        // The velocity is scaled by deltaTime, so enemyspeed must be large; at 60 fps an
-        // enemyspeed of 600 gives about 10 units per second.
-        rb.velocity = new Vector2(face * enemyspeed*Time.deltaTime, 0);
+        rb.velocity = new Vector2(face * enemyspeed, 0);
         if (Mathf.Abs(rb.velocity.x) > Mathf.Epsilon)
         {
             anim.SetBool("walk", true);
@@ -62,12 +62,11 @@ public class enemy1 : MonoBehaviour
     private void climbing()
     {
         GetComponent<Rigidbody2D>().gravityScale = 0;
-        rb.velocity = new Vector2(0,speed*Time.deltaTime);
+        rb.velocity = new Vector2(0,speed);
         anim.SetBool("climb", true);
         anim.SetBool("walk", false);
-        // Climb speed grows by 5 every frame and is never reset, so each later climb starts
-        // faster.
-        speed+=5;
+        // Climb speed grows by 5 a second and is reset at the next climbing point.
+        speed+=5*Time.deltaTime;
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -75,6 +74,7 @@ public class enemy1 : MonoBehaviour
         if (collision.CompareTag("cilmbingpoint"))
         {
             isclimb=true;
+            speed=startspeed;
         }
         if (collision.CompareTag("climbend"))
         {

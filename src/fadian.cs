@@ -21,14 +21,13 @@ public class fadian : MonoBehaviour
         conversation.SetActive(false);
         conversation_enermy.SetActive(false);
         conversation_player.SetActive(false);
-        page = 0;
+        page = -1;
     }
 
     // Update is called once per frame
     void Update()
     {
-        // Each press both starts the dialogue and advances it, because conversation1 checks the
-        // same key-down in the same frame.
+        // Each press advances the dialogue; page starts at -1, so the first press shows page 0.
         if (Input.GetKeyDown(KeyCode.E) && open == true&&page<=3)
         {
             conversation1();
@@ -57,8 +56,6 @@ public class fadian : MonoBehaviour
     private void conversation1()
     {
         conversation.SetActive(true);
-        // Same frame as the Update check, so the first press already moves page from 0 to 1 and
-        // page 0 text is skipped.
         if (Input.GetKeyDown(KeyCode.E))
         {
             page++;
@@ -82,10 +79,10 @@ public class fadian : MonoBehaviour
                 conversation_enermy.SetActive(true);
                 text.text = "当你被我碾碎之后，又有谁会记得不存在的火种？";
                 break;
-            // Final page: resets page to 0 so the scene can be replayed, hides the light and
+            // Final page: resets page to -1 so the scene can be replayed, hides the light and
             // walls, and sets bossmove, which gates the boss, its lights and teleporting.
             case 3:
-                page = 0;
+                page = -1;
                 conversation.SetActive(false);
                 Light.SetActive(false);
                 wall1.SetActive(false);

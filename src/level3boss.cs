@@ -77,8 +77,7 @@ public class level3boss : MonoBehaviour
     }
     private void shootbullet()
     {
-        // This is checked once per teleport, not per frame, so Time.deltaTime subtracts only one
-        // frame's time each interval and the cooldown drains very slowly.
+        // This is checked once per teleport, so each teleport takes intervalTime off the cooldown.
         if(timeBtwshots<=0)
         {
             // The laser fires 3 seconds after the teleport, not immediately.
@@ -87,7 +86,7 @@ public class level3boss : MonoBehaviour
         }
         else
         {
-            timeBtwshots -= Time.deltaTime;  
+            timeBtwshots -= intervalTime;
         }
     }
 

@@ -138,9 +138,7 @@ public class sheshou : MonoBehaviour
     }
     private void Move()
     {
-        // Speed is multiplied by Time.deltaTime, so velocity depends on frame rate; e.g. 100 at 60
-        // fps gives about 1.67 units per second.
-        rb.velocity = new Vector2(face * enemyspeed * Time.deltaTime, rb.velocity.y);
+        rb.velocity = new Vector2(face * enemyspeed, rb.velocity.y);
         // Move runs only when flipping, so walk is set once per turn and left true afterwards.
         if (Mathf.Abs(rb.velocity.x) > Mathf.Epsilon)
         {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Note projectile; like bullet, its starting position is used as its travel vector, and it stays
-/// alive after a hit until lifeTime runs out.
+/// Note projectile; like bullet, it travels along its local up, and it stays alive after a hit
+/// until lifeTime runs out.
 /// </summary>
 public class yinfu : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class yinfu : MonoBehaviour
     {
         Invoke("DestroyProjectile", lifeTime);
         box=GetComponent<BoxCollider2D>();
-        drection = transform.position;
+        drection = Vector3.up;
     }
 
     private void Update()

@@ -9,8 +9,8 @@ public class EnemyTests
     public void WalkerHurtsClimbsFreezesAndDies()
     {
         GameObject player = Scene.Player(-1.5f);
-        enemy1 enemy = Scene.Walker(0, 60);
-        enemy.speed = 60;
+        enemy1 enemy = Scene.Walker(0, 1);
+        enemy.speed = 1;
         Scene.Make("cilmbingpoint", -3).Add<BoxCollider2D>();
         Scene.Make("climbend", -3, 3).Add<BoxCollider2D>();
         Engine.Frame(30);
@@ -24,6 +24,9 @@ public class EnemyTests
         Engine.Frame(60);
         Assert.False(enemy.GetComponent<Animator>().GetBool("climb"));
         Assert.True(enemy.transform.position.y > 1.9f);
+        enemy.transform.position = new Vector3(-2.5f, 0);
+        Engine.Frame();
+        Assert.Equal(1, enemy.GetComponent<Rigidbody2D>().velocity.y);
 
         Input.Press(KeyCode.Space);
         Engine.Frame(2);
@@ -72,16 +75,16 @@ public class EnemyTests
     public void ArcherTurnsToPlayerOrPastSelfAndSteps()
     {
         GameObject player = Scene.Player(0);
-        sheshou archer = Scene.Foe<sheshou>("sheshou", 2).Set("damage", 1).Set("face", 1f).Set("enemyspeed", 60f);
+        sheshou archer = Scene.Foe<sheshou>("sheshou", 2).Set("damage", 1).Set("face", 1f).Set("enemyspeed", 1f);
         Engine.Frame(2);
         Assert.Equal(-1, archer.transform.localScale.x);
-        Assert.True(archer.GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.Equal(-1, archer.GetComponent<Rigidbody2D>().velocity.x);
 
         player.transform.position = new Vector3(-20, 0);
         Scene.Make("twice_player", 5, 0, 7).Add<BoxCollider2D>();
         Engine.Frame(2);
         Assert.Equal(1, archer.transform.localScale.x);
-        Assert.True(archer.GetComponent<Rigidbody2D>().velocity.x > 0);
+        Assert.Equal(1, archer.GetComponent<Rigidbody2D>().velocity.x);
 
         Input.Press(KeyCode.Space);
         Engine.Frame(2);
@@ -113,7 +116,7 @@ public class EnemyTests
         PolygonCollider2D blade = Scene.Hitbox(player, "attack");
         GameObject note = Scene.Template("note");
         note.Add<yinfu>(y => { y.speed = 1; y.lifeTime = 10; y.damage = 1; });
-        showyinfu spawner = Scene.Make("Untagged", -1).Add<showyinfu>(s => { s.intervalTime = 0.25f; s.yinfu = note; });
+        showyinfu spawner = Scene.Make("Untagged", -4, -1.5f).Add<showyinfu>(s => { s.intervalTime = 0.25f; s.yinfu = note; });
         GameObject spawner1 = Scene.Make();
         GameObject musician = Scene.Make("enemy2", 3);
         musician.Add<BoxCollider2D>();
@@ -173,7 +176,7 @@ public class EnemyTests
         shot.Add<bullet>(b => { b.speed = 1; b.lifeTime = 4; b.damage = 1; });
         level1boss boss = Scene.Foe<level1boss>("level1boss", 3).Talk().Set("gantan", Scene.Make());
         boss.projectile = shot;
-        boss.shotPoint = Scene.Make("Untagged", 1, 1).transform;
+        boss.shotPoint = Scene.Make("Untagged", -1.5f, 2).transform;
         boss.startTimeBtwshots = 1;
         Animator anim = boss.GetComponent<Animator>();
         Engine.Frame(2);
@@ -219,7 +222,7 @@ public class EnemyTests
         level3boss boss = body.Add<level3boss>(b =>
         {
             b.place1 = Scene.Make("Untagged", 10).transform; b.place2 = Scene.Make("Untagged", 20).transform; b.place3 = Scene.Make("Untagged", 30).transform;
-            b.boss = body; b.left = lasers[0]; b.right = lasers[1]; b.intervalTime = 1; b.startTimeBtwshots = 100;
+            b.boss = body; b.left = lasers[0]; b.right = lasers[1]; b.intervalTime = 1; b.startTimeBtwshots = 3;
             b.shotPoint1 = player.transform; b.shotPoint2 = b.place3;
             b.g1 = floors[0]; b.g2 = floors[1]; b.g3 = floors[2];
         });
@@ -227,10 +230,12 @@ public class EnemyTests
         Scene.Make("Untagged", -20).Add<BoxCollider2D>().gameObject.Add<elight>(e => { e.light1 = lights[0]; e.light2 = lights[1]; e.light3 = lights[2]; });
 
         Engine.Frame(2);
-        for (int page = 0; page < 3; page++) Scene.Hold(KeyCode.E, 1);
+        Scene.Hold(KeyCode.E, 1);
+        Assert.True(generator.conversation_enermy.activeSelf && !generator.conversation_player.activeSelf);
+        for (int page = 1; page < 4; page++) Scene.Hold(KeyCode.E, 1);
         Assert.True(generator.bossmove);
         Assert.False(generator.Light.activeSelf || generator.wall1.activeSelf || generator.wall2.activeSelf || generator.conversation.activeSelf);
-        Engine.Frame(30);
+        Engine.Frame(28);
         int place = (int)body.transform.position.x / 10;
         Assert.Contains(place, new[] { 1, 2, 3 });
         Assert.Equal(new[] { place - 1 }, Enumerable.Range(0, 3).Where(i => floors[i].activeSelf));
@@ -246,6 +251,8 @@ public class EnemyTests
         Assert.False(beam.GetComponent<BoxCollider2D>().enabled);
         Engine.Frame(180);
         Assert.Null(GameObject.FindGameObjectWithTag("lazer"));
+        Engine.Frame(60);
+        Assert.NotNull(GameObject.FindGameObjectWithTag("lazer"));
 
         boss.enabled = false;
         body.transform.position = new Vector3(-20, 0);
@@ -270,6 +277,13 @@ public class EnemyTests
         Engine.Frame(2);
         Scene.Hold(KeyCode.D, 30);
         Assert.True(twin.transform.position.x < -2);
+        twin.transform.position = new Vector3(-3, 3);
+        Scene.Hold(KeyCode.W, 1);
+        Assert.True(twin.GetComponent<Rigidbody2D>().velocity.y > 7);
+        Engine.Frame(10);
+        Scene.Hold(KeyCode.W, 1);
+        Assert.True(twin.GetComponent<Rigidbody2D>().velocity.y < 7);
+        Engine.Frame(200);
         Scene.Hold(KeyCode.W, 1);
         Assert.True(anim.GetBool("jump") && twin.GetComponent<Rigidbody2D>().velocity.y > 0);
         Scene.Hold(KeyCode.J, 1);

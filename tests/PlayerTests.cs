@@ -29,6 +29,9 @@ public class PlayerTests
         Engine.Frame(300);
         Assert.True(player.Anim().GetBool("stand"));
         Assert.True(player.transform.position.y > -0.6f && peak > 1);
+        player.transform.position = new Vector3(0, 3);
+        Scene.Hold(KeyCode.W, 1);
+        Assert.True(player.GetComponent<Rigidbody2D>().velocity.y > 7);
 
         player.SendMessage("startlimit");
         Scene.Hold(KeyCode.D, 10);
