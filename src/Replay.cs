@@ -23,7 +23,7 @@ public class Replay : MonoBehaviour
     public GameObject GameObject;
     private keyboardlistener keyboardlistener;
     private bool showattack;
-    private bool hideattack;
+    private bool attackHeld;
     void Start()
     {
         rb = GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody2D>();
@@ -50,8 +50,8 @@ public class Replay : MonoBehaviour
         timeRe.position = transformplayer.position;
         timeRe.velocity = rb.velocity;
         timeRe.Sprite = Sprite.sprite;
-        // hideattack is the J state from the latest Update, so attacks replay alongside the moves.
-        timeRe.attack = hideattack;
+        // attackHeld is the J state from the latest Update, so attacks replay alongside the moves.
+        timeRe.attack = attackHeld;
         
         newstack.Push(timeRe);
    
@@ -123,11 +123,11 @@ public class Replay : MonoBehaviour
         checkKey = Input.GetKey(KeyCode.Space);
         if (Input.GetKey(KeyCode.J))
         {
-            hideattack = true;
+            attackHeld = true;
         }
         else
         {
-            hideattack = false;
+            attackHeld = false;
         }
 
     }
