@@ -19,7 +19,7 @@ public class enemy2 : MonoBehaviour
 
     private int page;
     public Text text;
-    private attack a;
+    private attack sword;
     
     void Start()
     {
@@ -32,7 +32,7 @@ public class enemy2 : MonoBehaviour
         conversation.SetActive(false);
         conversation_enermy.SetActive(false);
         conversation_player.SetActive(false);
-        a=GameObject.FindGameObjectWithTag("attack").GetComponent<attack>();
+        sword=GameObject.FindGameObjectWithTag("attack").GetComponent<attack>();
 
     }
 
@@ -68,7 +68,7 @@ public class enemy2 : MonoBehaviour
     {
         // Blade hits stop counting once attack.limitattack is set, so only twice_player contact
         // can still hurt this enemy.
-        if(a.limitattack==false)
+        if(sword.limitattack==false)
         {
         health -= damage;
         Hit();

@@ -160,7 +160,7 @@ public class PlayerTests
             o.Add<BoxCollider2D>();
             return o.Add<T>(t => { t.enabled = false; t.Set("health", 5); if (t.GetType().GetField("HitPs") != null) t.Set("HitPs", o.Add<ParticleSystem>()); });
         }
-        MonoBehaviour[] targets = { Target<level1boss>("level1boss"), Target<enemy1>("enemy"), Target<enemy2>("enemy2").Set("a", blade),
+        MonoBehaviour[] targets = { Target<level1boss>("level1boss"), Target<enemy1>("enemy"), Target<enemy2>("enemy2").Set("sword", blade),
             Target<enemy3>("enemy1"), Target<sheshou>("sheshou"), Target<PlayerMoveControl>("Player"), Target<dcontrol>("Doppelganger") };
         Engine.Frame(2);
         Assert.All(targets, t => Assert.Equal(4, t.Get<int>("health")));
