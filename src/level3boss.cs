@@ -6,8 +6,8 @@ public class level3boss : MonoBehaviour
     public Transform place1;
     public Transform place2;
     public Transform place3;
-    private Transform placet;
-    private int randemenemy;
+    private Transform place;
+    private int randomPlace;
     private bool allow=false;
     public GameObject boss;
     private fadian fadian;
@@ -22,7 +22,7 @@ public class level3boss : MonoBehaviour
     public Transform shotPoint2;
 
     //地板
-    private int floot;
+    private int floor;
     public GameObject g1;
     public GameObject g2;
     public GameObject g3;
@@ -38,30 +38,30 @@ public class level3boss : MonoBehaviour
     void Update()
     {
         // Random.Range with ints excludes the upper bound, so this yields 1, 2 or 3.
-        randemenemy = Random.Range(1, 4);
+        randomPlace = Random.Range(1, 4);
         choose();
     }
     //随机到三个值，1，2，3，赋值给识别器，识别器控制着传送的位置
     private void choose()
     {
-        if (randemenemy == 1)
+        if (randomPlace == 1)
         {
-            placet = place1;
-            floot = 1;
+            place = place1;
+            floor = 1;
         }
-        if (randemenemy == 2)
+        if (randomPlace == 2)
         {
-            placet = place2;
-            floot = 2;
+            place = place2;
+            floor = 2;
         }
-        if (randemenemy == 3)
+        if (randomPlace == 3)
         {
-            placet = place3;
-            floot = 3;
+            place = place3;
+            floor = 3;
         }
     }
     /// <summary>
-    /// placet is chosen in Update; if protal runs before the first Update, placet is null and this
+    /// place is chosen in Update; if protal runs before the first Update, place is null and this
     /// throws.
     /// </summary>
     private void protal()
@@ -71,7 +71,7 @@ public class level3boss : MonoBehaviour
             // Shows only the platform matching the floor just picked, before the boss is moved
             // onto it.
             showfloor();
-            boss.gameObject.transform.position = placet.transform.position;
+            boss.gameObject.transform.position = place.transform.position;
             shootbullet();
         }
     }
@@ -94,19 +94,19 @@ public class level3boss : MonoBehaviour
     {
         if(fadian.bossmove==true)
         {
-            if (floot == 1)
+            if (floor == 1)
             {
                 g1.SetActive(true);
                 g2.SetActive(false);
                 g3.SetActive(false);
             }
-            else if (floot == 2)
+            else if (floor == 2)
             {
                 g2.SetActive(true);
                 g1.SetActive(false);
                 g3.SetActive(false);
             }
-            else if (floot == 3)
+            else if (floor == 3)
             {
                 g3.SetActive(true);
                 g2.SetActive(false);
