@@ -11,7 +11,7 @@ public class bullet : MonoBehaviour
     PolygonCollider2D pol;
     BoxCollider2D box;
     public GameObject destroyEffect;
-    Vector3 drection;
+    Vector3 direction;
 
     
     private void Start()
@@ -19,7 +19,7 @@ public class bullet : MonoBehaviour
         Invoke("DestroyProjectile",lifeTime);
         box=GetComponent<BoxCollider2D>();
         // The bullet travels along its local up, so the spawn rotation aims it.
-        drection = Vector3.up;
+        direction = Vector3.up;
     }
 
     private void Update() {
@@ -27,7 +27,7 @@ public class bullet : MonoBehaviour
     }
     private void attack()
     {
-        transform.Translate(drection * speed * Time.deltaTime);
+        transform.Translate(direction * speed * Time.deltaTime);
     }
 
 

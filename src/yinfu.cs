@@ -12,13 +12,13 @@ public class yinfu : MonoBehaviour
     PolygonCollider2D pol;
     BoxCollider2D box;
     public GameObject destroyEffect;
-    Vector3 drection;
+    Vector3 direction;
 
     private void Start()
     {
         Invoke("DestroyProjectile", lifeTime);
         box=GetComponent<BoxCollider2D>();
-        drection = Vector3.up;
+        direction = Vector3.up;
     }
 
     private void Update()
@@ -27,7 +27,7 @@ public class yinfu : MonoBehaviour
     }
     private void attack()
     {
-        transform.Translate(drection * speed * Time.deltaTime);
+        transform.Translate(direction * speed * Time.deltaTime);
     }
 
 
