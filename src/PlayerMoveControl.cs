@@ -12,7 +12,7 @@ public class PlayerMoveControl : MonoBehaviour
     private Rigidbody2D rb;
     private Animator myAnimator;
     private BoxCollider2D myfeet;
-    private bool isGround, isSprinting, playerspeed;
+    private bool isGround, isSprinting, isWalking;
     public float gravity;
     private bool limit;
     private float moving;
@@ -45,7 +45,7 @@ public class PlayerMoveControl : MonoBehaviour
         CheckGround();
         Flip();
         Jump();
-        changAnimation();
+        changeAnimation();
         limitKey();
     }
     private void Run()
@@ -56,9 +56,9 @@ public class PlayerMoveControl : MonoBehaviour
 
         rb.velocity = PlayerVelocity;
 
-        playerspeed = Mathf.Abs(rb.velocity.x) > Mathf.Epsilon && isGround;
+        isWalking = Mathf.Abs(rb.velocity.x) > Mathf.Epsilon && isGround;
 
-        myAnimator.SetBool("walk", playerspeed);
+        myAnimator.SetBool("walk", isWalking);
 
         myAnimator.SetBool("stand", isGround);
     }
@@ -98,7 +98,7 @@ public class PlayerMoveControl : MonoBehaviour
         }
 
     }
-    private void changAnimation()
+    private void changeAnimation()
     {
         // stand is cleared every frame and set again only when grounded and not moving down.
         myAnimator.SetBool("stand", false);

@@ -17,7 +17,7 @@ public class dcontrol : MonoBehaviour
     public float sprintSpeedMultiplier = 2f; // 冲刺速度倍增因子
     public float sprintDuration = 0.5f; // 冲刺持续时间
     private bool isSprinting;
-    private bool playerspeed;
+    private bool isWalking;
     public float gravity;
 
     private bool limit;
@@ -48,7 +48,7 @@ public class dcontrol : MonoBehaviour
         CheckGround();
         Flip();
         Jump();
-        changAnimation();
+        changeAnimation();
         // limitKey calls Run only when not limited, so a limit stops horizontal control while
         // jumping still works.
         limitKey();
@@ -62,8 +62,8 @@ public class dcontrol : MonoBehaviour
         Vector2 playerVel = new Vector2(moving * -runSpeed, rb.velocity.y);
         rb.velocity = playerVel;
         //walk动画
-        playerspeed = Mathf.Abs(rb.velocity.x) > Mathf.Epsilon && isGround;
-        myAnimator.SetBool("walk", playerspeed);
+        isWalking = Mathf.Abs(rb.velocity.x) > Mathf.Epsilon && isGround;
+        myAnimator.SetBool("walk", isWalking);
         myAnimator.SetBool("stand", isGround);
     }
     void Flip()
@@ -90,22 +90,22 @@ public class dcontrol : MonoBehaviour
             if (isGround)
             {
                 myAnimator.SetBool("jump", true);
-                Vector2 jumpss = new Vector2(0, jumpSpeed);
+                Vector2 jumpVelocity = new Vector2(0, jumpSpeed);
                 // Component-wise product with up sets x to zero, so a jump also cancels horizontal
                 // speed until Run runs again.
-                rb.velocity = Vector2.up * jumpss;
+                rb.velocity = Vector2.up * jumpVelocity;
                 jumpCount = 1;
             }
             else if (jumpCount < 2)
             {
                 myAnimator.SetBool("jump", true);
-                Vector2 jumpss = new Vector2(0, jumpSpeed);
-                rb.velocity = Vector2.up * jumpss;
+                Vector2 jumpVelocity = new Vector2(0, jumpSpeed);
+                rb.velocity = Vector2.up * jumpVelocity;
                 jumpCount++;
             }
         }
     }
-    void changAnimation()
+    void changeAnimation()
     {
 
         // stand is cleared every frame and set again only when grounded and not falling.
