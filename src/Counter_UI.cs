@@ -18,8 +18,8 @@ public class Counter_UI : MonoBehaviour
     private float attack;
     private float eve;
     private float back;
-    private bool avalivable;
-    private bool avalivable_shanxian;
+    private bool available;
+    private bool available_shanxian;
     private float count;
     public int count_shanxianmax;
     private int count_shanxian;
@@ -32,8 +32,8 @@ public class Counter_UI : MonoBehaviour
         attack = 0;
         eve = 0;
         back = 5;
-        avalivable = true;
-        avalivable_shanxian = true;
+        available = true;
+        available_shanxian = true;
         count = 0;
         count_shanxian = count_shanxianmax;
 
@@ -45,7 +45,7 @@ public class Counter_UI : MonoBehaviour
         /// <summary>
         /// rewind player
         /// </summary>
-        if (Input.GetKey(KeyCode.Space) == true && avalivable)
+        if (Input.GetKey(KeyCode.Space) == true && available)
         {
 
             if (back > 0)
@@ -68,7 +68,7 @@ public class Counter_UI : MonoBehaviour
             if (back < 5f)
             {
                 back += Time.deltaTime;
-                avalivable = false;
+                available = false;
             }
         }
         count_clock();
@@ -96,7 +96,7 @@ public class Counter_UI : MonoBehaviour
 
         // A new press resets attack to 5; the bar divides by 10, so a fresh cooldown shows half
         // full.
-        if (Input.GetKeyDown(KeyCode.J) == true && !Input.GetKey(KeyCode.Space) && avalivable)
+        if (Input.GetKeyDown(KeyCode.J) == true && !Input.GetKey(KeyCode.Space) && available)
         {
             attack = 5f;
         }
@@ -116,7 +116,7 @@ public class Counter_UI : MonoBehaviour
     }
     private void evehappen()
     {
-        if (Input.GetKeyDown(KeyCode.E) == true && !Input.GetKey(KeyCode.Space) && avalivable)
+        if (Input.GetKeyDown(KeyCode.E) == true && !Input.GetKey(KeyCode.Space) && available)
         {
             eve = 5f;
         }
@@ -138,7 +138,7 @@ public class Counter_UI : MonoBehaviour
     /// </summary>
     private void count_clock()
     {
-        if (!avalivable)
+        if (!available)
         {
 
             if (count < 5f)
@@ -148,7 +148,7 @@ public class Counter_UI : MonoBehaviour
             else
             {
                 count = 0;
-                avalivable = true;
+                available = true;
             }
         }
     }
@@ -163,13 +163,13 @@ public class Counter_UI : MonoBehaviour
         shanxianbar.value = (float)count_shanxian / count_shanxianmax;
         if (count_shanxian > 0 && Input.GetKey(KeyCode.K) == true)
         {
-            avalivable_shanxian = false;
+            available_shanxian = false;
 
         }
-        else if (avalivable_shanxian == false)
+        else if (available_shanxian == false)
         {
             count_shanxian--;
-            avalivable_shanxian = true;
+            available_shanxian = true;
         }
         text_shanxian.text = count_shanxian.ToString();
     }
