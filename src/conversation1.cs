@@ -32,7 +32,7 @@ public class conversation1 : MonoBehaviour
         // Dialogue starts on trigger entry without needing E; page above 5 stops it for good.
         if (open==true&&page <= 5)
         {
-            conversation2();
+            talk();
         }
     }
     private void OnTriggerEnter2D(Collider2D collision)
@@ -44,7 +44,7 @@ public class conversation1 : MonoBehaviour
             twice.SetActive(true);
         }
     }
-    private void conversation2()
+    private void talk()
     {
         conversation.SetActive(true);
         if (Input.GetKeyDown(KeyCode.E))

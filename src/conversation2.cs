@@ -30,7 +30,7 @@ public class conversation2 : MonoBehaviour
         // Runs automatically after entry; page 3 ends it for good since it exceeds 2.
         if (open == true&&page<=2)
         {
-            conversation3();
+            talk();
         }
     }
     private void OnTriggerEnter2D(Collider2D collision)
@@ -40,7 +40,7 @@ public class conversation2 : MonoBehaviour
             open = true;
         }
     }
-    private void conversation3()
+    private void talk()
     {
         conversation.SetActive(true);
         if (Input.GetKeyDown(KeyCode.E))

@@ -30,7 +30,7 @@ public class conversation3 : MonoBehaviour
         // After the last page, page becomes 3 and this check stops the dialogue from returning.
         if (open == true && page <= 2)
         {
-            conversation4();
+            talk();
         }
     }
     private void OnTriggerEnter2D(Collider2D collision)
@@ -40,7 +40,7 @@ public class conversation3 : MonoBehaviour
             open = true;
         }
     }
-    private void conversation4()
+    private void talk()
     {
         conversation.SetActive(true);
         if (Input.GetKeyDown(KeyCode.E))

@@ -31,7 +31,7 @@ public class conversation4 : MonoBehaviour
         // The dialogue ends for good when page exceeds 2.
         if (open == true && page <= 2)
         {
-            conversation5();
+            talk();
         }
     }
     private void OnTriggerEnter2D(Collider2D collision)
@@ -41,7 +41,7 @@ public class conversation4 : MonoBehaviour
             open = true;
         }
     }
-    private void conversation5()
+    private void talk()
     {
         conversation.SetActive(true);
         if (Input.GetKeyDown(KeyCode.E))

@@ -30,7 +30,7 @@ public class fadian : MonoBehaviour
         // Each press advances the dialogue; page starts at -1, so the first press shows page 0.
         if (Input.GetKeyDown(KeyCode.E) && open == true&&page<=3)
         {
-            conversation1();
+            talk();
         }
     }
 
@@ -53,7 +53,7 @@ public class fadian : MonoBehaviour
             open = false;
         }
     }
-    private void conversation1()
+    private void talk()
     {
         conversation.SetActive(true);
         if (Input.GetKeyDown(KeyCode.E))
