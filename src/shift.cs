@@ -15,19 +15,19 @@ public class shift : MonoBehaviour
     }
     void shiftdash()
     {
-        Vector3 pos1 = new Vector3(0.1f, 0, 0);
+        Vector3 step = new Vector3(0.1f, 0, 0);
         if (rb.velocity.x > 0.1f)
         {
-            pos1 = new Vector3(1f, 0, 0);
+            step = new Vector3(1f, 0, 0);
         }
         if (rb.velocity.x < -0.1f)
         {
-            pos1 = new Vector3(-1f, 0, 0);
+            step = new Vector3(-1f, 0, 0);
         }
         // Holding K moves 1 unit per frame in the travel direction (0.1 right when nearly still),
         // so about 60 units a second at 60 fps.
         if (Input.GetKey(KeyCode.K))
-            transform.position += pos1;
+            transform.position += step;
 
 
     }
