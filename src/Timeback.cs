@@ -42,8 +42,7 @@ public class Timeback : MonoBehaviour
         // yet there is nothing to show.
         if (datas.Count > 1)
         {
-            Data data = (Data)datas.Pop();
-            return data;
+            return (Data)datas.Pop();
         }
         else
             return datas.Count > 0 ? (Data)datas.Peek() : null;

@@ -177,9 +177,9 @@ public class level1boss : MonoBehaviour
     private void OnDrawGizmos()
     {
         Gizmos.color = Color.red;
-        Gizmos.DrawWireSphere((Vector2)transform.position, collisionRadius);
+        Gizmos.DrawWireSphere(transform.position, collisionRadius);
         // Editor-only drawing of the detection radius and a downward-facing ray.
-        Gizmos.DrawLine((Vector2)transform.position, (Vector2)transform.position + new Vector2(face, 0) * radialLength + down * radialLength);
+        Gizmos.DrawLine(transform.position, (Vector2)transform.position + new Vector2(face, 0) * radialLength + down * radialLength);
     }
 
     /// <summary>
