@@ -114,7 +114,7 @@ public class enemy1 : MonoBehaviour
     {
         if (keyboardlistener.stop==true)
         {
-            rb.velocity = new Vector2(0,0);
+            rb.velocity = Vector2.zero;
             GetComponent<Rigidbody2D>().gravityScale=1;
         }
     }

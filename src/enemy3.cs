@@ -78,7 +78,7 @@ public class enemy3 : MonoBehaviour
     {
         if(keyboardlistener.stop)
         {
-            rb.velocity = new Vector2(0, 0);
+            rb.velocity = Vector2.zero;
             // Pausing sets gravity scale back to 1 rather than restoring a saved value.
             GetComponent<Rigidbody2D>().gravityScale = 1;
         }

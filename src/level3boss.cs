@@ -118,7 +118,7 @@ public class level3boss : MonoBehaviour
     private void shoot()
     {
         SoundManager.laserPlay();
-        Instantiate(left, shotPoint1.position, Quaternion.Euler(0f, 0f, 0f));
-        Instantiate(right, shotPoint2.position, Quaternion.Euler(0f, 0f, 0f));
+        Instantiate(left, shotPoint1.position, Quaternion.identity);
+        Instantiate(right, shotPoint2.position, Quaternion.identity);
     }
 }

@@ -76,7 +76,7 @@ public class sheshou : MonoBehaviour
     {
         if (keyboardlistener.stop)
         {
-            rb.velocity = new Vector2(0, 0);
+            rb.velocity = Vector2.zero;
             GetComponent<Rigidbody2D>().gravityScale = 1;
         }
     }
