@@ -45,8 +45,7 @@ public class enemy2 : MonoBehaviour
             counter=0;
         }
 
-        // & is the non-short-circuit AND; both sides are bools, so the result is the same as &&.
-        if (health <= 0&page<=3)
+        if (health <= 0&&page<=3)
         {
             die();
         }
